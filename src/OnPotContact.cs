@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class OnPotContact : MonoBehaviour
+{
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.gameObject.layer == 11)
+        {
+            // Objects on layer 11 are expected to carry an Item; without one, AddItem receives
+            // null.
+            MainLogic.self.AddItem(other.gameObject.GetComponent<Item>());
+        }
+    }
+}
