@@ -33,19 +33,18 @@ public class MenuLogic : MonoBehaviour {
         // Set first so the store callbacks, which go through the static instance, find this menu.
         instance = this;
 		AudioManager.PlayMusic_Menu();
-		// MuteSFX mutes effects but clears TMusic, and MuteMusic clears TSoundFX, so each field
-		// must point at the toggle bound to the other setting's handler.
 		if (PlayerPrefs.GetInt("MuteSFX") == 1)
 		{
-			TMusic.GetComponent<Toggle>().isOn = false;
+			TSoundFX.GetComponent<Toggle>().isOn = false;
 			AudioManager.MuteSoundEffects();
 		}
 		if (PlayerPrefs.GetInt("MuteMusic") == 1)
 		{
-			TSoundFX.GetComponent<Toggle>().isOn = false;
+			TMusic.GetComponent<Toggle>().isOn = false;
 			AudioManager.MuteMusic();
 		}
         
+        SocialController.Data.elements = OnSocialStateChanged;
         StartCoroutine(delayedLogin());
         // A scene that sets GlobalVars.SendToMenu opens the menu straight on that panel instead of
         // the main one.
@@ -290,6 +289,14 @@ public class MenuLogic : MonoBehaviour {
 	{    
 		Debug.Log("Purchase failed: " + item.Id);
 	}
+
+    /// <summary>
+    /// Told after every login attempt, failed ones too.
+    /// </summary>
+    private void OnSocialStateChanged()
+    {
+        Debug.Log("Social connected: " + SocialController.Data.connected);
+    }
 
     public void ResetTutorials()
     {

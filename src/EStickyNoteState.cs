@@ -1,0 +1,8 @@
+public enum EStickyNoteState
+{
+    Spawned,
+    SlidingIn,
+    Waiting,
+    Shifting,
+    Dropping
+}

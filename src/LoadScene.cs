@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class LoadScene
+{
+    public static void Load(string name)
+    {
+        Application.LoadLevel(name);
+    }
+}
