@@ -9,7 +9,7 @@ using ColonialDefense;
 /// </summary>
 public static class Scenes
 {
-    public static readonly string[] MenuButtons = { "Start", "Options", "Backgrounds", "HighScore", "Store", "Social", "Quit" };
+    static readonly string[] MenuButtons = { "Start", "Options", "Backgrounds", "HighScore", "Store", "Social", "Quit" };
 
     public static void Build(string scene)
     {
