@@ -15,7 +15,7 @@ namespace UnityEngine
     public static class Engine
     {
         public static Action<string> BuildScene;
-        public static int frameCount;
+        internal static int frameCount;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Component> components = new List<Component>();
         internal static List<GameObject> doomed = new List<GameObject>();
