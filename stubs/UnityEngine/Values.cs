@@ -178,8 +178,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Kept in a file and read back on the next run; Set writes it at once, as a saved game would
-    /// be on quit.
+    /// Kept in a file and read back on the next run; written by Save and, as Unity does on quit,
+    /// when the process ends.
     /// </summary>
     public static class PlayerPrefs
     {
@@ -191,6 +191,11 @@ namespace UnityEngine
 
         static string file;
         static Store store;
+
+        static PlayerPrefs()
+        {
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Save();
+        }
 
         /// <summary>
         /// The host's part: points PlayerPrefs at a file, read if it exists.
@@ -213,8 +218,8 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return Data.Ints.TryGetValue(key, out int v) ? v : defaultValue; }
         public static string GetString(string key) { return Data.Strings.TryGetValue(key, out string v) ? v : string.Empty; }
-        public static void SetInt(string key, int value) { Data.Ints[key] = value; Save(); }
-        public static void SetString(string key, string value) { Data.Strings[key] = value; Save(); }
+        public static void SetInt(string key, int value) { Data.Ints[key] = value; }
+        public static void SetString(string key, string value) { Data.Strings[key] = value; }
         public static void Save()
         {
             string json = JsonSerializer.Serialize(Data);
