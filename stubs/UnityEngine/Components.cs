@@ -86,10 +86,10 @@ namespace UnityEngine
         {
             get
             {
-                for (Transform t = transform; t != null; t = t.parent)
-                    if (t.GetComponent<Rigidbody2D>() != null)
-                        return t.GetComponent<Rigidbody2D>();
-                return null;
+                Rigidbody2D body = null;
+                for (Transform t = transform; t != null && body == null; t = t.parent)
+                    body = t.GetComponent<Rigidbody2D>();
+                return body;
             }
         }
     }
