@@ -60,6 +60,15 @@ public class StickyNoteController : MonoBehaviour
         ml.OnItemAdded += OnItemAdded;
     }
 
+    private void OnDisable()
+    {
+        MainLogic ml = MainLogic.self;
+        ml.OnNewRecipe -= OnNewRecipe;
+        ml.OnFoodAddedToRecipe -= OnFoodAddedToRecipe;
+        ml.OnNewRecipeWindowClosed -= OnNewRecipeWindowClosed;
+        ml.OnItemAdded -= OnItemAdded;
+    }
+
     private void Start()
     {
     }

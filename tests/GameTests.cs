@@ -141,6 +141,12 @@ public class GameTests
         Assert.Equal(new[] { "Tomato", "Cheese" }, notes.Select(n => n.ItemName));
         Assert.Equal(-4, notes[0].transform.position.x, 3);
         Assert.Equal(-2.6, notes[1].transform.position.x, 3);
+
+        GameObject controller = StickyNoteController.Instance.gameObject;
+        controller.SetActive(false);
+        controller.SetActive(true);
+        ServeToPot("Tomato", "Cheese");
+        Assert.Single(Object.FindObjectsOfType<StickyNote>(), n => n.ItemName == "Dough");
     }
 
     [Fact]

@@ -89,11 +89,20 @@ namespace UnityEngine
         {
             foreach (var c in components.ToArray())
                 if (Under(c.gameObject, root))
-                {
-                    c.live = false;
-                    if (c is MonoBehaviour m)
-                        m.StopAllCoroutines();
-                }
+                    Disable(c);
+        }
+
+        /// <summary>
+        /// Stops a live component's coroutines and tells it OnDisable.
+        /// </summary>
+        static void Disable(Component c)
+        {
+            if (!c.live)
+                return;
+            c.live = false;
+            if (c is MonoBehaviour m)
+                m.StopAllCoroutines();
+            Call(c, "OnDisable");
         }
 
         static bool Under(GameObject go, GameObject root)
@@ -115,6 +124,7 @@ namespace UnityEngine
             objects.Remove(go);
             foreach (var c in go.components)
             {
+                Disable(c);
                 c.destroyed = true;
                 components.Remove(c);
             }
