@@ -4,10 +4,10 @@ public class OnPotContact : MonoBehaviour
 {
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.layer == 11)
+        if (other.gameObject.layer == (int)Layers.Items)
         {
-            // Objects on layer 11 are expected to carry an Item; without one, AddItem receives
-            // null.
+            // Objects on the Items layer are expected to carry an Item; without one, AddItem
+            // receives null.
             MainLogic.self.AddItem(other.gameObject.GetComponent<Item>());
         }
     }
