@@ -7,10 +7,6 @@ public class NewKitchenCard : MonoBehaviour
     public Text UnlockText;
     public Button CloseButton;
 
-    public NewKitchenCard()
-    {
-    }
-
     /// <summary>
     /// Open the menu with the specified kitchen name and next point
     /// The final level passes -1 to indicate nothing more to unlock

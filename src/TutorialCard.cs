@@ -17,9 +17,6 @@ public class TutorialCard : MonoBehaviour
     public GameObject arrowAway;
     public GameObject arrowShelf;
 
-    public TutorialCard()
-    {
-    }
     public void ShowTutorial(Tutorial tutorial)
     {
         higherText.text = tutorial.Text;
