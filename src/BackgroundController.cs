@@ -10,14 +10,12 @@ public class BackgroundController : MonoBehaviour {
 
     void Start()
     {
-        Sprite spriteLeft = null;
-        Sprite spriteRight = null;
         int id = GlobalVars.SelectedBG;
 		// -1 keeps the scene's default background.
 		if (id == -1)
 			return;
-		spriteLeft = backgroundData.BackgroundsSprites[id];
-		spriteRight = backgroundData.CounterSprites[id];
+		Sprite spriteLeft = backgroundData.BackgroundsSprites[id];
+		Sprite spriteRight = backgroundData.CounterSprites[id];
 
 
         if (spriteLeft != null)

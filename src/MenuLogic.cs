@@ -92,8 +92,7 @@ public class MenuLogic : MonoBehaviour {
 		if (sysString != string.Empty) {
 			// The stored value is DateTime.ToBinary written with the invariant culture; it must be
 			// parsed the same way.
-			long temp = Convert.ToInt64 (sysString, System.Globalization.CultureInfo.InvariantCulture);
-			DateTime oldTime = DateTime.FromBinary (temp);
+			DateTime oldTime = DateTime.FromBinary (Convert.ToInt64 (sysString, System.Globalization.CultureInfo.InvariantCulture));
 			difference = current.Subtract (oldTime);
 		} else {
 			// this is first run

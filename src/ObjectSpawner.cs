@@ -8,8 +8,7 @@ public class ObjectSpawner : MonoBehaviour
     {
         // Rolled every frame, so about 4% of frames spawn and the rate follows frame rate: roughly
         // 2.4 items per second at 60 fps.
-        float timeout = Random.value;
-        if (timeout > 0.96f)
+        if (Random.value > 0.96f)
         {
             // Integer Random.Range excludes its upper bound, so every prefab in food can be
             // picked.
